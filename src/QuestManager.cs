@@ -117,10 +117,10 @@ public class QuestManager : MonoBehaviour {
     {
 
 
-        // Integer Random.Range excludes the max, so the last entry is never chosen: with 4 bus
-        // prefabs only 0 to 2 come up. A single-entry array always gives 0.
-        int pickPotion = UnityEngine.Random.Range(0, PickObjects.Length - 1);
-        int pickSpawnPoint = UnityEngine.Random.Range(0, bus_Spawn_Points_Array.Length - 1);
+        // Integer Random.Range excludes the max, so the array length as max lets every entry,
+        // the last too, be chosen.
+        int pickPotion = UnityEngine.Random.Range(0, PickObjects.Length);
+        int pickSpawnPoint = UnityEngine.Random.Range(0, bus_Spawn_Points_Array.Length);
         print("_____________________________ BUS position Num : " + pickSpawnPoint);
         GameObject current = Instantiate(PickObjects[pickPotion],
                                        bus_Spawn_Points_Array[pickSpawnPoint].transform.position, bus_Spawn_Points_Array[pickSpawnPoint].transform.rotation) as GameObject;
@@ -133,19 +133,19 @@ public class QuestManager : MonoBehaviour {
 	/// </summary>
 	public int[] Generate_indexes()
     {
-        Global.ParkingPoint1 = UnityEngine.Random.Range(0, StationsArray.Length - 1);
+        Global.ParkingPoint1 = UnityEngine.Random.Range(0, StationsArray.Length);
         Global.ParkingPoint2 = Unique_Second_Random(Global.ParkingPoint1);
         int[] generatedIndexes = new int[2] { Global.ParkingPoint1, Global.ParkingPoint2 };
         return generatedIndexes;
     }
 
     /// <summary>
-    /// Rerolls until the result differs from oldValue. The range excludes the last station, so
-    /// StationsArray needs at least 3 entries, or the recursion never ends.
+    /// Rerolls until the result differs from oldValue, so StationsArray needs at least 2 entries,
+    /// or the recursion never ends.
     /// </summary>
     public int Unique_Second_Random(int oldValue)
     {
-        int roll2 = UnityEngine.Random.Range(0, StationsArray.Length - 1);
+        int roll2 = UnityEngine.Random.Range(0, StationsArray.Length);
         if (roll2 == oldValue)
         {
             return Unique_Second_Random(oldValue);

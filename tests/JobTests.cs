@@ -297,14 +297,16 @@ public class JobTests
         Assert.Equal(first, Global.dropPositionIndex);
         Assert.False(quest.StationsArray[second].activeSelf);
 
-        var seen = new HashSet<int>();
+        HashSet<int> firsts = new HashSet<int>(), seconds = new HashSet<int>();
         for (var i = 0; i < 200; i++)
         {
             var picked = quest.Generate_indexes();
             Assert.NotEqual(picked[0], picked[1]);
-            seen.UnionWith(picked);
+            firsts.Add(picked[0]);
+            seconds.Add(picked[1]);
         }
-        Assert.Equal(5, seen.Count);
+        Assert.Equal(5, firsts.Count);
+        Assert.Equal(5, seconds.Count);
     }
 
     [Fact]
