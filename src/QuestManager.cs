@@ -207,7 +207,7 @@ public class QuestManager : MonoBehaviour {
         Pick_Drop_Array[7] = new int[] { 1, 0, 1, 1, 0 };
         Passenger_Quantity_Array[7] = new int[] {5, 5, 2, 1, 3 };
 
-        Pick_Drop_Array[8] = new int[] { 1, 1, 0, 1 };
+        Pick_Drop_Array[8] = new int[] { 1, 1, 0, 0 };
         Passenger_Quantity_Array[8] = new int[] { 4, 4, 5, 3 };
 
         Pick_Drop_Array[9] = new int[] { 1, 0, 1, 1, 0 };

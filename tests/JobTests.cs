@@ -177,7 +177,7 @@ public class JobTests
     [Fact]
     public void DropOff_SpawnsPassengersLaterWhoVanishWhileTheLastStationStays()
     {
-        Play(1, 1);
+        var quest = Play(1, 1);
         Stop(0);
         Run("enter Station1", "wait 4.8");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Passenger"));
@@ -192,6 +192,15 @@ public class JobTests
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Passenger").Length);
         Run("wait 0.2");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Passenger"));
+
+        // Every mission ends on a drop-off that leaves no passenger aboard.
+        for (var mission = 0; mission < 10; mission++)
+        {
+            var kinds = quest.Pick_Drop_Array[mission];
+            var counts = quest.Passenger_Quantity_Array[mission];
+            Assert.Equal(0, kinds[^1]);
+            Assert.Equal(counts.Where((_, i) => kinds[i] == 1).Sum(), counts.Where((_, i) => kinds[i] == 0).Sum());
+        }
     }
 
     [Fact]
