@@ -161,6 +161,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 			}
 			startIndex +=1;
 		}
+		StartCoroutine (DropedVanish ());
 	}
 
 	IEnumerator DropedVanish(){
