@@ -222,6 +222,8 @@ public class ParkingSpotCollider : MonoBehaviour {
 		if (QuestManager.Instance.loadMission) {
 			// missionNumber equal to the mission count means every mission has been played.
 			if(QuestManager.Instance.missionNumber!=QuestManager.Instance.Pick_Drop_Array.Length){
+				QuestManager.Instance.missionNumber++;
+				PlayerPrefs.SetInt ("levelNumber", QuestManager.Instance.missionNumber);
 				DestroyAllPassengersOfPreviousMission();
 				Debug.Log (" Mission Loading .................. : " + QuestManager.Instance.missionNumber);
 
