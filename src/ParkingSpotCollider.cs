@@ -31,6 +31,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 				Debug.Log ("Calling enable station");
 				EnableStation();
 				runspinner = false;
+				spinner_value = 0;
 				Spinner.SetActive(false);
 
 			}
