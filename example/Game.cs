@@ -116,7 +116,9 @@ public static class Game
     static void Show(Transform transform, string indent)
     {
         var p = transform.position;
-        Console.WriteLine(FormattableString.Invariant($"{indent}{transform.gameObject.name} ({p.x:0.##}, {p.y:0.##}, {p.z:0.##}) heading {transform.eulerAngles.y:0.#}"));
+        var image = transform.GetComponent<Image>();
+        var look = image == null ? "" : FormattableString.Invariant($", sprite {image.sprite?.name ?? "none"}, fill {image.fillAmount:0.##}");
+        Console.WriteLine(FormattableString.Invariant($"{indent}{transform.gameObject.name} ({p.x:0.##}, {p.y:0.##}, {p.z:0.##}) heading {transform.eulerAngles.y:0.#}{look}"));
         for (var i = 0; i < transform.childCount; i++)
         {
             if (transform.GetChild(i).gameObject.activeSelf)

@@ -285,7 +285,12 @@ namespace UnityEngine
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
         public static int GetInt(string key) => ints.GetValueOrDefault(key);
-        public static void SetInt(string key, int value) => ints[key] = value;
+        // Writes what it saves, as there is no device storage to look into.
+        public static void SetInt(string key, int value)
+        {
+            ints[key] = value;
+            Console.WriteLine("PlayerPrefs." + key + " = " + value);
+        }
     }
 
     public static class Application
