@@ -422,10 +422,11 @@ namespace UnityEngine
             {
                 info.Invoke(behaviour, args);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
                 // The engine logs a script's exception and goes on with the frame.
-                Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+                var cause = e.InnerException ?? e;
+                Console.WriteLine(cause.GetType().Name + ": " + cause.Message);
             }
             return true;
         }
