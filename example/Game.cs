@@ -43,7 +43,6 @@ public static class Game
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-        var bus = GameObject.FindGameObjectWithTag("Drivable");
         switch (words.FirstOrDefault())
         {
             case null:
@@ -64,7 +63,7 @@ public static class Game
                     return;
                 }
                 break;
-            case "enter" when target && bus && target.GetComponent<Collider>() is Collider trigger && trigger.enabled:
+            case "enter" when target && GameObject.FindGameObjectWithTag("Drivable") is GameObject bus && target.GetComponent<Collider>() is Collider trigger && trigger.enabled:
                 Leave();
                 // The bus drives straight in, so it faces the way it came.
                 bus.transform.LookAt(target.transform);
