@@ -424,12 +424,13 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                // The engine logs a script's exception and goes on with the frame.
-                var cause = e.InnerException ?? e;
-                Console.WriteLine(cause.GetType().Name + ": " + cause.Message);
+                Report(e.InnerException ?? e);
             }
             return true;
         }
+
+        // The engine logs a script's exception and goes on with the frame.
+        static void Report(Exception e) => Console.WriteLine(e.GetType().Name + ": " + e.Message);
 
         internal static void Wake(GameObject gameObject)
         {
@@ -473,7 +474,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.GetType().Name + ": " + e.Message);
+                Report(e);
                 routines.Remove(routine);
                 return;
             }
