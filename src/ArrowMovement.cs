@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class ArrowMovement : MonoBehaviour {
 
-	private GameObject tempGameObject;
+	private GameObject target;
 
 	void Update () {
 		
 
-		tempGameObject = Global.Arrow_Pointer;
+		target = Global.Arrow_Pointer;
 
-		if (tempGameObject!=null) {
+		if (target!=null) {
 			 // Rotate a step closer towards the target.
-			 var targetDir =  tempGameObject.transform.position - transform.position;
+			 var targetDir =  target.transform.position - transform.position;
 
 			 // Turns at most 5 radians per second toward Global.Arrow_Pointer. While that is null,
 			 // the arrow keeps its rotation.

@@ -103,11 +103,11 @@ public class ParkingSpotCollider : MonoBehaviour {
 		// In Pick_Drop_Array, 1 means pick up and 0 means drop off. Any other value spawns
 		// nothing.
 		if (QuestManager.Instance.Pick_Drop_Array [missionNum] [stationNum] == 1) {
-			SetIndexesForSpawnPositiions (missionNum, stationNum);
+			SetIndexesForSpawnPositions (missionNum, stationNum);
 			SpawnPassengesForPickUp (missionNum, stationNum);
 
 		} else if (QuestManager.Instance.Pick_Drop_Array [missionNum] [stationNum] == 0) {
-			SetIndexesForSpawnPositiions (missionNum, stationNum);
+			SetIndexesForSpawnPositions (missionNum, stationNum);
 			// Drop-off passengers appear after 4.9 s, the same time pick-up passengers stay before
 			// vanishing.
 			StartCoroutine (DelayInDroping (missionNum, stationNum));
@@ -176,7 +176,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 	/// Station s from 0 to 9 owns five spawn points starting at 5*s; for example, s = 3 uses points
 	/// 15 to 19.
 	/// </summary>
-	void SetIndexesForSpawnPositiions(int m,int s){
+	void SetIndexesForSpawnPositions(int m,int s){
 		if (s == 0) {
 			startIndex = 0;
 			endIndex = 4;

@@ -119,10 +119,10 @@ public class QuestManager : MonoBehaviour {
 
         // Integer Random.Range excludes the max, so the array length as max lets every entry,
         // the last too, be chosen.
-        int pickPotion = UnityEngine.Random.Range(0, PickObjects.Length);
+        int pickObject = UnityEngine.Random.Range(0, PickObjects.Length);
         int pickSpawnPoint = UnityEngine.Random.Range(0, bus_Spawn_Points_Array.Length);
         print("_____________________________ BUS position Num : " + pickSpawnPoint);
-        GameObject current = Instantiate(PickObjects[pickPotion],
+        GameObject current = Instantiate(PickObjects[pickObject],
                                        bus_Spawn_Points_Array[pickSpawnPoint].transform.position, bus_Spawn_Points_Array[pickSpawnPoint].transform.rotation) as GameObject;
         myBus = current;
 

@@ -46,27 +46,27 @@ public class UILevelSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// levelNoInsdex is 1-based; child levelNoInsdex-1 is its grid entry. A locked level still
+    /// levelNo is 1-based; child levelNo-1 is its grid entry. A locked level still
     /// shows as selected but is not stored, so Next does nothing.
     /// </summary>
-    public void OnLevelClick(int levelNoInsdex)
+    public void OnLevelClick(int levelNo)
     {
         isLevelClicked = false;
-        levelsSelection.transform.GetChild(levelNoInsdex - 1).FindChild("Selected").gameObject.SetActive(true);
+        levelsSelection.transform.GetChild(levelNo - 1).FindChild("Selected").gameObject.SetActive(true);
         // Clears the previous highlight only when a different level is picked.
-        if (oldLevel == -1 || oldLevel != levelNoInsdex)
+        if (oldLevel == -1 || oldLevel != levelNo)
         {
             if (oldLevel > -1)
             {
                 levelsSelection.transform.GetChild(oldLevel - 1).FindChild("Selected").gameObject.SetActive(false);
             }
-            oldLevel = levelNoInsdex;
+            oldLevel = levelNo;
         }
         // Only unlocked levels are written to levelNumber, which the gameplay scene reads on load.
-        if (levelNoInsdex <= unLockedLevels)
+        if (levelNo <= unLockedLevels)
         {
             isLevelClicked = true;
-            PlayerPrefs.SetInt("levelNumber", levelNoInsdex);
+            PlayerPrefs.SetInt("levelNumber", levelNo);
         }
     }
 
