@@ -44,9 +44,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 		
 		// One is subtracted from both counters to index Pick_Drop_Array and
 		// Passenger_Quantity_Array.
-		int tempMissionNumber = QuestManager.Instance.missionNumber-1;
-		int tempStationNumber = QuestManager.Instance.stationIndex-1;
-		RequestToPassenger (tempMissionNumber,tempStationNumber);
+		RequestToPassenger (QuestManager.Instance.missionNumber-1,QuestManager.Instance.stationIndex-1);
 	}
 	void OnTriggerStay(Collider other)
 	{
@@ -132,8 +130,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 		for (int i=0;i<QuestManager.Instance.Passenger_Quantity_Array [m] [s] ; i++) {
 			if (startIndex < endIndexTemp) {
 				// Random.Range with ints excludes its maximum, so only entries 0 and 1 are used.
-				GameObject spwned_Object = Instantiate (QuestManager.Instance.passenger_Holding_Array [Random.Range (0, 2)], QuestManager.Instance.station_Spawn_points_Array [startIndex].transform.position, Quaternion.identity) as GameObject;
-				spwned_Array [i] = spwned_Object;
+				spwned_Array [i] = Instantiate (QuestManager.Instance.passenger_Holding_Array [Random.Range (0, 2)], QuestManager.Instance.station_Spawn_points_Array [startIndex].transform.position, Quaternion.identity) as GameObject;
 				spwned_Array [i].transform.GetComponent<LookAtPassenger> ().StartLooking = true;
 			}
 			startIndex += 1;
@@ -156,8 +153,7 @@ public class ParkingSpotCollider : MonoBehaviour {
 
 		for (int i=0;i<QuestManager.Instance.Passenger_Quantity_Array [m] [s] ;i++) {
 			if (startIndex < endIndexTemp) {
-				GameObject spwned_Object = Instantiate (QuestManager.Instance.passenger_Holding_Array [Random.Range (0, 2)], QuestManager.Instance.station_Spawn_points_Array [startIndex].transform.position, Quaternion.identity) as GameObject;
-				spwned_Array [i] = spwned_Object;
+				spwned_Array [i] = Instantiate (QuestManager.Instance.passenger_Holding_Array [Random.Range (0, 2)], QuestManager.Instance.station_Spawn_points_Array [startIndex].transform.position, Quaternion.identity) as GameObject;
 				spwned_Array [i].transform.GetComponent<LookAtPassenger> ().StartLooking = true;
 			}
 			startIndex +=1;

@@ -122,9 +122,8 @@ public class QuestManager : MonoBehaviour {
         int pickObject = UnityEngine.Random.Range(0, PickObjects.Length);
         int pickSpawnPoint = UnityEngine.Random.Range(0, bus_Spawn_Points_Array.Length);
         print("_____________________________ BUS position Num : " + pickSpawnPoint);
-        GameObject current = Instantiate(PickObjects[pickObject],
+        myBus = Instantiate(PickObjects[pickObject],
                                        bus_Spawn_Points_Array[pickSpawnPoint].transform.position, bus_Spawn_Points_Array[pickSpawnPoint].transform.rotation) as GameObject;
-        myBus = current;
 
     }
 
@@ -135,8 +134,7 @@ public class QuestManager : MonoBehaviour {
     {
         Global.ParkingPoint1 = UnityEngine.Random.Range(0, StationsArray.Length);
         Global.ParkingPoint2 = Unique_Second_Random(Global.ParkingPoint1);
-        int[] generatedIndexes = new int[2] { Global.ParkingPoint1, Global.ParkingPoint2 };
-        return generatedIndexes;
+        return new int[2] { Global.ParkingPoint1, Global.ParkingPoint2 };
     }
 
     /// <summary>
